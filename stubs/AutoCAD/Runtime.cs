@@ -7,7 +7,6 @@ namespace Autodesk.AutoCAD.Runtime
     [AttributeUsage(AttributeTargets.Method)]
     public class CommandMethodAttribute : Attribute
     {
-        public CommandMethodAttribute(string globalName) { GlobalName = globalName; }
-        public string GlobalName { get; }
+        public CommandMethodAttribute(string globalName) { }
     }
 }
