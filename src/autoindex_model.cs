@@ -130,7 +130,7 @@ namespace Auto_Indexer
             var elements = new List<Tuple<ObjectId, Point3d>>();
             // The inverse UCS matrix maps WCS positions into the current UCS, so left, right, up
             // and down follow the user's axes.
-            var uintxf = ed.CurrentUserCoordinateSystem.Inverse();
+            var wcs_to_ucs = ed.CurrentUserCoordinateSystem.Inverse();
 
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
@@ -142,7 +142,7 @@ namespace Auto_Indexer
                     {
                         continue;
                     }
-                    elements.Add(new Tuple<ObjectId, Point3d>(id, br.Position.TransformBy(uintxf)));
+                    elements.Add(new Tuple<ObjectId, Point3d>(id, br.Position.TransformBy(wcs_to_ucs)));
                 }
                 // Point3d is a struct, so the positions stay usable after the transaction ends.
                 tr.Commit();
