@@ -52,17 +52,17 @@ namespace Auto_Indexer
                     ed.WriteMessage("\nInvalid selection. terminated");
                     return;
                 }
-                string curr_name = null;
+                string curr_value = null;
                 // When the read succeeds and overwrite is off, the old text becomes a prefix: "A-"
                 // plus "007" gives "A-007".
-                bool is_two_worded = Attribute_Handler.TryGetAttribute(selected, attribute, out curr_name);
+                bool has_curr_value = Attribute_Handler.TryGetAttribute(selected, attribute, out curr_value);
 
                 // PadLeft only pads, so 1234 with digits 3 stays "1234". Digits 0 means no
                 // padding, and a negative value makes PadLeft throw.
                 string number_idx = curr_index.ToString().PadLeft(digits, '0');
-                if (is_two_worded && !is_overwrite)
+                if (has_curr_value && !is_overwrite)
                 {
-                    number_idx = curr_name + number_idx;
+                    number_idx = curr_value + number_idx;
                 }
 
                 bool is_success = Attribute_Handler.TrySetAttribute(selected, attribute, number_idx);
@@ -164,12 +164,12 @@ namespace Auto_Indexer
             foreach (Tuple<ObjectId, Point3d> ord in ordered_elems)
             {
                 ObjectId id = ord.Item1;
-                string curr_name = null;
-                bool is_two_worded = Attribute_Handler.TryGetAttribute(id, attribute, out curr_name);
+                string curr_value = null;
+                bool has_curr_value = Attribute_Handler.TryGetAttribute(id, attribute, out curr_value);
                 string number_idx = curr_index.ToString().PadLeft(digits, '0');
-                if (is_two_worded && !is_overwrite)
+                if (has_curr_value && !is_overwrite)
                 {
-                    number_idx = curr_name + number_idx;
+                    number_idx = curr_value + number_idx;
                 }
 
                 bool is_success = Attribute_Handler.TrySetAttribute(id, attribute, number_idx);
