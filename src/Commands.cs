@@ -20,9 +20,6 @@ namespace Auto_Indexer
         [CommandMethod("AUTOINDEXTEST")]
         public void cmd_autoindex()
         {
-            var doc = Core.Application.DocumentManager.MdiActiveDocument;
-            var ed = doc.Editor;
-
             var vm = new autoindex_viewmodel();
             using (var view =  new autoindex_view(vm))
             {

@@ -30,7 +30,6 @@ namespace Auto_Indexer
         /// </summary>
         public static void StartIndex(int starting, int step, int digits, string attribute, bool is_overwrite)
         {
-            var db = HostApplicationServices.WorkingDatabase;
             var ed = Core.Application.DocumentManager.MdiActiveDocument.Editor;
 
             // A blank attribute name stops before any prompt.
@@ -86,7 +85,6 @@ namespace Auto_Indexer
         public static void StartGroupIndex(int starting, int step, int digits, string attribute, 
             Direction dir, bool is_overwrite)
         {
-            var db = HostApplicationServices.WorkingDatabase;
             var ed = Core.Application.DocumentManager.MdiActiveDocument.Editor;
             if (String.IsNullOrWhiteSpace(attribute))
             {
